@@ -1,0 +1,18 @@
+using System;
+
+/// <summary>
+/// Direction is told apart by the command's type, not by Execute.
+/// </summary>
+public class DownCommand : Command
+{
+	public DownCommand(GameHandler gameHandler) : base(gameHandler){}
+
+	public override void Execute()
+	{
+		this.gameHandler.Action();
+	}
+
+	public override void Undo()
+	{
+	}
+}
