@@ -273,8 +273,7 @@ public class GameController : MonoBehaviour{
 			if (deathCount == 100){
 				Main.Instance.googlePlayController.ReportAchievementProgress(GOOGLE_CONST.ACHIEVEMENT.DEATHSTREAK, 100.0);
 
-				// Integer division: 100 deaths over 150 combos gives 0, not 0.67.
-				float final = deathCount / PlayerPrefs.GetInt("max_passed_combo");
+				float final = (float)deathCount / PlayerPrefs.GetInt("max_passed_combo");
 
 				if(final > GOOGLE_CONST.ACHIEVEMENT_TARGET.LUCKY){
 					Main.Instance.googlePlayController.ReportAchievementProgress(GOOGLE_CONST.ACHIEVEMENT.LUCKY, 100.0);

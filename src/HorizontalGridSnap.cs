@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Sizes a horizontal grid for scrolling and computes the nearest cell stop.
+/// Sizes a horizontal grid for scrolling and snaps it to the nearest cell stop.
 /// </summary>
 public class HorizontalGridSnap : MonoBehaviour {
 
@@ -33,9 +33,10 @@ public class HorizontalGridSnap : MonoBehaviour {
 
 	public void OnTouchUp() {
 		// Rounds to the nearest multiple of the pitch and clamps it to half the overflow past the
-		// viewport. The result is only computed and not applied.
+		// viewport, then moves the grid there.
 		float closestStopPosition = Mathf.Round(rect.localPosition.x / (grid.cellSize.x + grid.spacing.x)) * (grid.cellSize.x + grid.spacing.x);
 		closestStopPosition = Mathf.Sign(closestStopPosition) * Mathf.Min(Mathf.Abs(closestStopPosition),
 			(rect.rect.width - scrollRect.GetComponent<RectTransform>().rect.width) / (2f));
+		rect.localPosition = new Vector2(closestStopPosition, rect.localPosition.y);
 	}
 }

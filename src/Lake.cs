@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Lake finish: Execute does nothing, so onEnd is never raised here.
+/// Lake finish: there is no death scene, so Execute raises onEnd at once.
 /// </summary>
 public class Lake : MonoBehaviour, IFinish {
 
@@ -13,5 +13,8 @@ public class Lake : MonoBehaviour, IFinish {
     }
 
     public void Execute() {
+        if (onEnd != null) {
+            onEnd(null, null);
+        }
     }
 }

@@ -1,0 +1,6 @@
+public enum Arrow {
+    Left,
+    Right,
+    Up,
+    Down
+}
