@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -65,6 +66,15 @@ public abstract class GameTest : IDisposable {
 
     protected static void Die() {
         Run("key " + new[] { "left", "right", "up", "down" }.First(k => k != Targets()[0]));
+    }
+
+    protected int Count(string line) {
+        return Regex.Matches(Printed, Regex.Escape(line)).Count;
+    }
+
+    /// <summary>The bodies of the pieces that the named object's Slice cut.</summary>
+    protected static List<Rigidbody2D> Pieces(string name) {
+        return Field<List<Rigidbody2D>>(Host.Find(name).GetComponent<Slice>(), "rigidParts");
     }
 
     protected static int Pref(string key) {

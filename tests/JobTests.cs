@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using ChartboostSDK;
 using GooglePlayGames;
 using UnityEngine;
@@ -12,10 +11,6 @@ using Xunit;
 public class JobTests : GameTest {
     private static string Text(string parent, string label) {
         return Host.Find(parent).transform.FindChild(label).GetComponent<Text>().text;
-    }
-
-    private static int Count(string text, string pattern) {
-        return Regex.Matches(text, Regex.Escape(pattern)).Count;
     }
 
     [Fact]
@@ -44,12 +39,12 @@ public class JobTests : GameTest {
         StartRun();
         Assert.Contains("delayText shows Ready", Printed);
         Assert.Equal(3, Targets().Count);
-        Assert.Equal(3, Regex.Matches(Printed, "Arrow shows").Count);
+        Assert.Equal(3, Count("Arrow shows"));
 
         PlayerPrefs.SetInt("max_passed_combo", 49);
         PlayWave();
         Assert.Equal("3", UI.scoreLabel.text);
-        Assert.Equal(3, Count(Printed, "sound scoreUpSound plays"));
+        Assert.Equal(3, Count("sound scoreUpSound plays"));
         Assert.Contains("delayText shows Wave 2", Printed);
         Assert.Equal(50, Pref("max_passed_combo"));
         Assert.Contains("report progress 100 of YOUR_ACHIEVEMENT_ID_WUNDERKIND", Printed);
@@ -73,7 +68,8 @@ public class JobTests : GameTest {
         PlayerPrefs.SetInt("best_score_Construction", 1);
         Start();
         StartRun();
-        Run("key " + Targets()[0], "wait 0.3", "key " + Targets()[0], "wait 0.3");
+        Run("key " + Targets()[0], "wait 0.3");
+        Run("key " + Targets()[0], "wait 0.3");
         Die();
         Assert.Equal(7, Pref("score"));
         Assert.Equal(2, Pref("best_score_Construction"));
@@ -103,7 +99,7 @@ public class JobTests : GameTest {
         Assert.Null(Host.Find("scoreWindow(Clone)"));
         Assert.Equal(150, Pref("restart_level_count"));
         Assert.Contains("report progress 100 of YOUR_ACHIEVEMENT_ID_TIRELESS", Printed);
-        Assert.Equal(2, Count(Printed, "delayText shows Ready"));
+        Assert.Equal(2, Count("delayText shows Ready"));
 
         Run("wait 6.5");
         Die();
@@ -127,7 +123,7 @@ public class JobTests : GameTest {
         Die();
         Run("wait 2.1", "click homeBtn", "wait 1", "click tutorialBtn");
         Assert.True(UI.tutorialController.gameObject.activeSelf);
-        Assert.Equal(2, Count(Printed, "tutorialController animates Tutorial_Show"));
+        Assert.Equal(2, Count("tutorialController animates Tutorial_Show"));
     }
 
     [Fact]
