@@ -3,7 +3,6 @@
 // nothing is drawn: sounds and animations are printed.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine {
@@ -158,7 +157,7 @@ namespace UnityEngine {
     public class Camera : Behaviour {
         public float orthographicSize = 5f;
 
-        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
+        public static Camera main { get { return GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>(); } }
 
         /// <summary>Orthographic: the screen's height spans twice orthographicSize.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 p) {
