@@ -43,12 +43,14 @@ public class Slice : MonoBehaviour {
 		Debug.Log("REBUILD");
 		this.isRebuild = true;
 		for (int i = 0; i < startPos.Length; i++) {
+			if (parts[i] == null) continue;
 			parts[i].transform.localPosition = Vector2.Lerp(parts[i].transform.localPosition, startPos[i], Time.deltaTime * 5f);
 		}
 
 		if(rotation){
 			for (int i = 0; i < startPos.Length; i++) {
-				parts[i].transform.eulerAngles = Vector2.Lerp(parts[i].transform.localPosition, startPos[i], Time.deltaTime * 5f);
+				if (parts[i] == null) continue;
+				parts[i].transform.eulerAngles = Vector3.Lerp(parts[i].transform.eulerAngles, startRot[i], Time.deltaTime * 5f);
 			}
 		}
 	}
@@ -153,8 +155,10 @@ public class Slice : MonoBehaviour {
 			for (int j = 0; j < colors.Length; j++) {
 				colorSum += colors[j];
 			}
+			if (partTex != texture) Destroy(partTex);
 
-			// Fully transparent cells get no object or body and leave null entries in parts.
+			// Fully transparent cells get no object or body and leave null entries in parts, which
+			// Rebuild skips.
 			if (colorSum.a == 0.0f) {
 				// Skip fully transparent parts.
 				continue;

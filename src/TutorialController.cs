@@ -13,6 +13,8 @@ public class TutorialController : MonoBehaviour {
     }
 
     public void Show() {
+        // A hide still waiting to deactivate the overlay would otherwise close it again.
+        StopAllCoroutines();
         gameObject.SetActive(true);
         animator.Play("Tutorial_Show");
     }

@@ -124,6 +124,11 @@ public class JobTests : GameTest {
         Run("wait 2.1", "click homeBtn", "wait 1", "click tutorialBtn");
         Assert.True(UI.tutorialController.gameObject.activeSelf);
         Assert.Equal(2, Count("tutorialController animates Tutorial_Show"));
+
+        UI.tutorialController.Hide();
+        UI.tutorialController.Show();
+        Run("wait 0.5");
+        Assert.True(UI.tutorialController.gameObject.activeSelf);
     }
 
     [Fact]
@@ -244,6 +249,11 @@ public class JobTests : GameTest {
         Run("wait 2");
         Assert.Equal(start.x, parts[0].transform.localPosition.x, 2);
         Assert.Equal(start.y, parts[0].transform.localPosition.y, 2);
+
+        parts[0].transform.eulerAngles = new Vector3(0f, 0f, 90f);
+        slice.Rebuild(true);
+        Assert.Equal(0f, parts[0].transform.eulerAngles.x, 3);
+        Assert.Equal(81f, parts[0].transform.eulerAngles.z, 3);
     }
 
     [Fact]

@@ -151,6 +151,7 @@ public class RuleTests : GameTest {
         sliced.SetActive(true);
         Assert.Equal(8, Pieces("sliced").Count);
         Assert.Null(Field<SpriteRenderer[]>(slice, "parts")[0]);
+        slice.Rebuild(true);
     }
 
     [Fact]
