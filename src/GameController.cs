@@ -245,7 +245,7 @@ public class GameController : MonoBehaviour{
 				PlayerPrefs.SetInt ("max_passed_combo", maxCombo);
 
 				// Exact match, so the achievement is reported once.
-				if (maxCombo == 50) {
+				if (maxCombo == GOOGLE_CONST.ACHIEVEMENT_TARGET.WUNDERKIND) {
 					Main.Instance.googlePlayController.ReportAchievementProgress(GOOGLE_CONST.ACHIEVEMENT.WUNDERKIND, 100.0);
 				}
 
@@ -270,7 +270,7 @@ public class GameController : MonoBehaviour{
 			deathCount++;
 			PlayerPrefs.SetInt("death_count", deathCount);
 
-			if (deathCount == 100){
+			if (deathCount == GOOGLE_CONST.ACHIEVEMENT_TARGET.DEATHSTREAK){
 				Main.Instance.googlePlayController.ReportAchievementProgress(GOOGLE_CONST.ACHIEVEMENT.DEATHSTREAK, 100.0);
 
 				float final = (float)deathCount / PlayerPrefs.GetInt("max_passed_combo");
@@ -341,7 +341,7 @@ public class GameController : MonoBehaviour{
 		restartCount++;
 		PlayerPrefs.SetInt("restart_level_count", restartCount);
 
-		if (restartCount == 150) {
+		if (restartCount == GOOGLE_CONST.ACHIEVEMENT_TARGET.TIRELESS) {
 			Main.Instance.googlePlayController.ReportAchievementProgress(GOOGLE_CONST.ACHIEVEMENT.TIRELESS, 100.0);
 		}
 	}

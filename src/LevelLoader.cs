@@ -93,7 +93,7 @@ public class LevelLoader : MonoBehaviour {
 		GameController.Instance.gameUI.mainBtnConroller.OnLocationBack();
 
 		// Fires only when the count reaches exactly five, so the achievement is reported once.
-		if (unlockedLocCount == 5) {
+		if (unlockedLocCount == GOOGLE_CONST.ACHIEVEMENT_TARGET.RESEARCHER) {
 			Main.Instance.googlePlayController.ReportAchievementProgress(GOOGLE_CONST.ACHIEVEMENT.RESEARCHER, 100.0);
 		}
 
