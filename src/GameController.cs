@@ -273,9 +273,9 @@ public class GameController : MonoBehaviour{
 			if (deathCount == GOOGLE_CONST.ACHIEVEMENT_TARGET.DEATHSTREAK){
 				Main.Instance.googlePlayController.ReportAchievementProgress(GOOGLE_CONST.ACHIEVEMENT.DEATHSTREAK, 100.0);
 
-				float final = (float)deathCount / PlayerPrefs.GetInt("max_passed_combo");
+				float deathsPerCombo = (float)deathCount / PlayerPrefs.GetInt("max_passed_combo");
 
-				if(final > GOOGLE_CONST.ACHIEVEMENT_TARGET.LUCKY){
+				if(deathsPerCombo > GOOGLE_CONST.ACHIEVEMENT_TARGET.LUCKY){
 					Main.Instance.googlePlayController.ReportAchievementProgress(GOOGLE_CONST.ACHIEVEMENT.LUCKY, 100.0);
 				}
 			}

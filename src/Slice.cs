@@ -207,14 +207,14 @@ public class Slice : MonoBehaviour {
 		// A sprite cut from a larger texture is copied into its own texture so only its pixels are
 		// read.
 		if(sprite.rect.width != sprite.texture.width){
-			Texture2D newText = new Texture2D(Mathf.FloorToInt(sprite.rect.width), Mathf.FloorToInt(sprite.rect.height));
+			Texture2D newTexture = new Texture2D(Mathf.FloorToInt(sprite.rect.width), Mathf.FloorToInt(sprite.rect.height));
 			Color[] newColors = sprite.texture.GetPixels(Mathf.FloorToInt(sprite.rect.x), 
 			                                             Mathf.FloorToInt(sprite.rect.y), 
 			                                             Mathf.FloorToInt(sprite.rect.width), 
 			                                             Mathf.FloorToInt(sprite.rect.height));
-			newText.SetPixels(newColors);
-			newText.Apply();
-			return newText;
+			newTexture.SetPixels(newColors);
+			newTexture.Apply();
+			return newTexture;
 		} else
 			return sprite.texture;
 	}

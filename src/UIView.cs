@@ -24,11 +24,10 @@ public abstract class UIView : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Keeps the caller's array as given; the first allocation is overwritten.
+	/// Keeps the caller's array as given.
 	/// </summary>
 	public void SetArgs(params object[] args)
 	{
-		this.Args = new object[args.Length];
 		this.Args = args;
 	}
 
